@@ -50,7 +50,7 @@ public static class Escenas {
 	}
 
 	// Una línea de entrada: segundos, y lo que se pulsa o se coge en ellos. Devuelve la palabra que no conoce, o null.
-	public static string Jugar(string linea, CarController coche = null) {
+	public static string Jugar(string linea) {
 		var p = linea.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (p.Length == 0 || !float.TryParse(p[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var segundos))
 			return p.FirstOrDefault() ?? "";
@@ -60,7 +60,9 @@ public static class Escenas {
 		CrossPlatformInputManager.SetAxis("Vertical", Pulsa(p, "up") - Pulsa(p, "down"));
 		CrossPlatformInputManager.SetAxis("Fire1", Pulsa(p, "fire1"));
 		CrossPlatformInputManager.SetAxis("Fire2", Pulsa(p, "fire2"));
-		foreach (var w in p.Where(w => coche != null && (w == "water" || w == "turbo"))) {
+		// En el juego, como las recogidas de la escena; el menú no tiene camión Player.
+		var coche = GameObject.FindGameObjectWithTag("Player")?.GetComponent<CarController>();
+		foreach (var w in p.Where(w => coche && (w == "water" || w == "turbo"))) {
 			if (w == "water") coche.SumWater(); else coche.SumTurbo();
 			coche.PlayItemSound();
 		}

@@ -11,7 +11,7 @@ bool menu = args.FirstOrDefault() == "menu";
 var coche = menu ? null : Escenas.Juego();
 var cocheMenu = menu ? Escenas.Menu() : null;
 for (string linea; (linea = Console.ReadLine()) != null;) {
-	var desconocida = Escenas.Jugar(linea, coche);
+	var desconocida = Escenas.Jugar(linea);
 	if (desconocida != null)
 		Console.WriteLine($"No conozco \"{desconocida}\": me salto la línea");
 	else if (menu)

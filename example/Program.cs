@@ -22,7 +22,7 @@ for (string linea; (linea = Console.ReadLine()) != null;) {
 
 static string Estado(CarController c) {
 	var casas = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().casas;
-	var fuegos = casas.SelectMany((casa, i) => casa.transform.Cast<Transform>().Select(f => $"casa {i} {f.GetComponent<Fuego>().barr2.transform.localScale.x * 100:0}%"));
+	var fuegos = casas.SelectMany((casa, i) => casa.transform.Cast<Transform>().Select(f => $"casa {i} {Lugar(f)} {f.GetComponent<Fuego>().barr2.transform.localScale.x * 100:0}%"));
 	var estado = $"tiempo {c.tiempoRestanteText.text} {c.tiempoRestanteText2.text} | puntos {c.scoreText1.text} | agua {c.water_barr.transform.localScale.y * 100:0}% turbo {c.turbo_barr.transform.localScale.y * 100:0}%"
 		+ $" | camión {Lugar(c.transform)} | cámara {Lugar(GameObject.FindGameObjectWithTag("MainCamera").transform)} | fuegos: {string.Join(", ", fuegos)}"
 		+ $" | sonidos: {Sonidos(("agua", c.waterSound), ("turbo", c.turboSound), ("fuego apagado", c.fireOff), ("objeto", c.itemSound))}";
@@ -33,6 +33,6 @@ static string Estado(CarController c) {
 	return estado;
 }
 
-static string Lugar(Transform t) => $"({t.position.x:0.0}, {t.position.y:0.0})" + (t.localScale.x < 0 ? " mira a la izquierda" : t.GetComponent<Camera>() ? "" : " mira a la derecha");
+static string Lugar(Transform t) => $"({t.position.x:0.0}, {t.position.y:0.0})" + (t.GetComponent<Rigidbody2D>() ? t.localScale.x < 0 ? " mira a la izquierda" : " mira a la derecha" : "");
 
 static string Sonidos(params (string nombre, AudioSource fuente)[] sonidos) => string.Join(", ", sonidos.Where(s => s.fuente.isPlaying).Select(s => s.nombre));

@@ -235,7 +235,7 @@ namespace UnityEngine {
 
 	// The engine's own part: the scene, its frames on game time, and what is due on it.
 	public static class Engine {
-		public const float frame = 0.02f;
+		const float frame = 0.02f;
 		public static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly List<(float cuando, float cada, Action accion)> pendientes = new List<(float, float, Action)>();
 		static HashSet<(Collider2D, Collider2D)> contactos = new HashSet<(Collider2D, Collider2D)>();

@@ -74,7 +74,8 @@ namespace UnityEngine {
 	// Kept in a small file beside the program, so that the record outlives one run.
 	public static class PlayerPrefs {
 		static readonly string archivo = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
-		static Dictionary<string, int> Leer() => File.Exists(archivo)
+		static Dictionary<string, int> prefs;
+		static Dictionary<string, int> Leer() => prefs ??= File.Exists(archivo)
 			? File.ReadAllLines(archivo).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
 		public static int GetInt(string key, int defaultValue) => Leer().TryGetValue(key, out var v) ? v : defaultValue;
 		public static void SetInt(string key, int value) {

@@ -54,6 +54,10 @@ public class CarController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		if (gameOver) //El fin de partida se hace una sola vez
+		{
+			return;
+		}
 		timeLeft -= Time.deltaTime;
 		timeExtra -= Time.deltaTime;
 		ShowTime();

@@ -104,6 +104,10 @@ public class Trabajos {
 		Assert.Equal("1", coche.textRecord.text);
 		Assert.Equal(1, PlayerPrefs.GetInt("Record", 0));
 		Assert.Equal(1, PlayGamesPlatform.Instance.leaderboards["LEADERBOARD_ID_PLACEHOLDER"]);
+		// El fin de partida se hace una sola vez: no se vuelve a publicar.
+		PlayGamesPlatform.Instance.leaderboards.Clear();
+		Escenas.Jugar("1");
+		Assert.Empty(PlayGamesPlatform.Instance.leaderboards);
 	}
 
 	[Fact]

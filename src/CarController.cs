@@ -85,7 +85,7 @@ public class CarController : MonoBehaviour {
 
 			if (Social.localUser.authenticated)
 			{
-				Social.ReportScore((long)score, "LEADERBOARD_ID_PLACEHOLDER", (bool success) => { });
+				Social.ReportScore(score, "LEADERBOARD_ID_PLACEHOLDER", (bool success) => { });
 			}
 			else
 			{
@@ -95,7 +95,7 @@ public class CarController : MonoBehaviour {
 				{
 					if (success)
 					{
-						Social.ReportScore((long)score, "LEADERBOARD_ID_PLACEHOLDER", (bool success2) => { });
+						Social.ReportScore(score, "LEADERBOARD_ID_PLACEHOLDER", (bool success2) => { });
 					}
 				}, true);
 			}
@@ -125,7 +125,7 @@ public class CarController : MonoBehaviour {
 	{
 		//Lanza los aceitunas cada vez que pulsas el boton y resta 0.13 agua
 		Vector3 respawnPosition = gotasRespawn.transform.position; //Elegimos de donde van a salir las gotas
-		olive2 = Instantiate(olive, respawnPosition, Quaternion.Euler(0.0f, 0.0f, Random.Range(0.0f, 360.0f))) as GameObject; //Instanciamos el objeto
+		olive2 = Instantiate(olive, respawnPosition, Quaternion.Euler(0.0f, 0.0f, Random.Range(0.0f, 360.0f))); //Instanciamos el objeto
 		// X force points the way the truck faces; y gives the drop an upward lob.
 		var shootVector = new Vector2(Random.Range(750*aceitunaDirectionSide, 850*aceitunaDirectionSide), Random.Range(250, 350));
 		olive2.GetComponent<Rigidbody2D>().AddForce(shootVector, ForceMode2D.Force);

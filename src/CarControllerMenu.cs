@@ -47,7 +47,7 @@ public class CarControllerMenu : MonoBehaviour {
 	void WaterSpam() //Controla el disparo de agua
 	{
 		Vector3 respawnPosition = gotasRespawn.transform.position; //Elegimos de donde van a salir las gotas
-		olive2 = Instantiate(olive, respawnPosition, Quaternion.Euler(0.0f, 0.0f, Random.Range(0.0f, 360.0f))) as GameObject; //Instanciamos el objeto
+		olive2 = Instantiate(olive, respawnPosition, Quaternion.Euler(0.0f, 0.0f, Random.Range(0.0f, 360.0f))); //Instanciamos el objeto
 		// These forces are much smaller than in gameplay, to suit the truck scaled to 0.3.
 		var shootVector = new Vector2(Random.Range(220*aceitunaDirectionSide, 260*aceitunaDirectionSide), Random.Range(125, 135));
 		olive2.GetComponent<Rigidbody2D>().AddForce(shootVector, ForceMode2D.Force);
